@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class IphoneInAppPurchasesManager : PurchasesManager {
+
+	public GameObject waitingPopUpPrefab;
+}
