@@ -63,7 +63,7 @@ public class CrateInventoryManager
 
 	public void CrateWasntUsed(int pAmount)
 	{
-		InventoryManager.Instance.AddInventoryItem(InventoryKeys.PURCHASED_CRATES_KEY);
+		InventoryManager.Instance.AddInventoryItem(InventoryKeys.PURCHASED_CRATES_KEY, pAmount);
 		
 		if (OnCrateAmountChange != null)
 		{

@@ -10,7 +10,7 @@ public class PlayerAliasHelper
 	/// </summary>
 	public static string GetTrimmedPlayerAlias()
 	{
-		string playerAlias = FPLLocalizer.LocalizeText(PLAYER1_TXT);
+		string playerAlias = BELVONIALocalizer.LocalizeText(PLAYER1_TXT);
 		
 		GameCenterWrapper gameCenter = GameCenterWrapperFactory.GetInstanceForCurrentDevice();
 		if (gameCenter.IsPlayerAuthenticated())

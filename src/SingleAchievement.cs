@@ -1,17 +1,17 @@
 using UnityEngine;
 
 /// <summary>
-/// One achievement row in the list. Each text property reads and writes the FPLText assigned in the
+/// One achievement row in the list. Each text property reads and writes the BELVONIAText assigned in the
 /// inspector, and the getters and setters log an error when that field is unassigned.
 /// </summary>
 public class SingleAchievement : MonoBehaviour {
-	public FPLAnimatedSprite iconSprite;
-	public FPLText titleText;
-	public FPLText descriptionText;
-	public FPLText pointsText;
-	public FPLText progressText;
+	public BELVONIAAnimatedSprite iconSprite;
+	public BELVONIAText titleText;
+	public BELVONIAText descriptionText;
+	public BELVONIAText pointsText;
+	public BELVONIAText progressText;
 
-	public FPLAnimatedSprite IconSprite { 
+	public BELVONIAAnimatedSprite IconSprite { 
 		get{ 
 			if (iconSprite == null){
 				Debug.LogError("Icon sprite is null in SingleAchievement");

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// The base of the game's menu screens.
+/// </summary>
+public class PolarBowlerMenuScreen : MonoBehaviour
+{
+	public virtual void Start()
+	{
+	}
+}
