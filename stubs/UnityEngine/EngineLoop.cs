@@ -22,6 +22,8 @@ namespace UnityEngine
 		/// </summary>
 		public static void Frame()
 		{
+			List<Action> callbacks = _callbacks;
+			_callbacks = new List<Action>();
 			Time.unscaledTime += FrameTime;
 			Time.time += FrameTime * Time.timeScale;
 			foreach (Component component in ActiveComponents())
@@ -50,8 +52,6 @@ namespace UnityEngine
 					}
 				}
 			}
-			List<Action> callbacks = _callbacks;
-			_callbacks = new List<Action>();
 			foreach (Action callback in callbacks)
 			{
 				callback();
