@@ -1,6 +1,6 @@
 // Stand-in for Google's ad service (GoogleMobileAds.Api): no ads are served here. A load answers on a
 // later frame, AdLoaded while online and AdFailedToLoad when not; Show gives AdOpened, then AdClosed on
-// a later frame as the user dismisses it. Destroy ends an ad.
+// a later frame as the user dismisses it. Hide and Destroy end an ad.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -136,6 +136,7 @@ namespace GoogleMobileAds.Api
 		public void Hide()
 		{
 			Debug.Log("GoogleMobileAds: banner hidden");
+			Destroy();
 		}
 	}
 }

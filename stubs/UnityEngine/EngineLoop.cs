@@ -28,7 +28,7 @@ namespace UnityEngine
 			Time.time += FrameTime * Time.timeScale;
 			foreach (Component component in ActiveComponents())
 			{
-				if (!component._started && component.gameObject.IsActive)
+				if (!component._started && !component._destroyed && component.gameObject.IsActive)
 				{
 					component._started = true;
 					component.Send("Start");
@@ -36,7 +36,7 @@ namespace UnityEngine
 			}
 			foreach (Component component in ActiveComponents())
 			{
-				if (component._started)
+				if (component._started && !component._destroyed && component.gameObject.IsActive)
 				{
 					component.Send("Update");
 				}
