@@ -194,6 +194,7 @@ public class AdManager : MonoBehaviour {
 		if (interstitial != null) {
 			interstitial.Destroy();
 			interstitial = null;
+			_isInterstitialLoaded = false;
 		}
     }
 	
@@ -275,6 +276,9 @@ public class AdManager : MonoBehaviour {
 	// Called when the Interstitial is closed.
 	private void HandleInterstitialClosed(object sender, EventArgs args)
 	{
+		// An ad already ended by HandleInterstitialLeftApplication is not the current one.
+		if (sender != interstitial)
+			return;
 		// The caller's callback runs before the ad is destroyed and the next one is requested.
 		if(_onIntersititalClose != null)
 			_onIntersititalClose();

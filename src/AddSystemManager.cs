@@ -573,8 +573,9 @@ public class AddSystemManager : MonoBehaviour
         {
             //En este punto se decide si con la ID x le corresponde mostar el Ad
             bool shoulShowAd = VideoAdManager.ShowVideoAd(forced, pCurrentFrame);
-            // When the video manager declines, ResumeGame restores time scale, audio and drag.
-            if(!shoulShowAd)
+            // When the video manager declines, ResumeGame restores time scale, audio and drag,
+            // unless an interstitial still holds the game (its own resume does that).
+            if(!shoulShowAd && !_stopDrag)
             {
                 //Si no le corresponde mostrar la ventana se llama al Resume
                 ResumeGame();

@@ -124,6 +124,7 @@ public class AdsVideoManager : MonoBehaviour
 			}
 			
 			AdTimerCurrentValue = Time.unscaledTime + AdTimerQuitGame;
+			return true;
 		}else if (AdTimerCurrentValue <= Time.unscaledTime)
 		{
 			if (!ShowVideoAd(out isOnlineAd, frameRound))
@@ -137,6 +138,7 @@ public class AdsVideoManager : MonoBehaviour
 			}
 			
 			AdTimerCurrentValue = Time.unscaledTime + AdTimerQuitGame;
+			return true;
 		}
 		return false;
 	}

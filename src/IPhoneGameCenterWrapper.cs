@@ -78,6 +78,8 @@ public class IPhoneGameCenterWrapper : GameCenterWrapper {
 	public void ResetOnlineAchievements(System.Action<bool> callback) {
 		if (IsPlayerAuthenticated()) {
 			GameCenterPlatform.ResetAllAchievements(callback);
+		} else if (callback != null) {
+			callback(false);
 		}
 	}
 }

@@ -182,6 +182,8 @@ public class InterstitialTests : SceneTest
 
 		AddSystemManager.Singleton.CheckForAdmobAd();
 		Assert.Contains("GoogleMobileAds: interstitial shown", Log);
+		Assert.Equal(0f, Time.timeScale);
+		Assert.True(Sound.IsMuted && AddSystemManager.Singleton.StopDrag);
 		Frames(2);
 
 		Assert.Contains("HandleInterstitialOpened event received", Log);
@@ -259,6 +261,9 @@ public class InterstitialTests : SceneTest
 		Assert.False(AdManager.Instance.AdsEnabled);
 		Assert.False(AdManager.Instance.gameObject.activeSelf);
 		Assert.Contains("GoogleMobileAds: banner hidden", Log);
+		bool closed = false;
+		AdManager.Instance.ShowInterstitial(() => closed = true);
+		Assert.True(closed);
 
 		EngineLoop.Restart();
 		int mark = Log.Length;

@@ -27,6 +27,9 @@ public class VideoAdTests : SceneTest
 		Assert.Contains("AdColony: video shown in zone zone_frame_5", Log);
 		Frames(2);
 		Assert.Contains("[OnVideoFinished :: True]", Log);
+		AdsVideoManager videos = Object.FindObjectOfType<AdsVideoManager>();
+		Assert.True(videos.ShowVideoAd(true, 8));
+		Assert.False(videos.ShowVideoAd(false, 2));
 	}
 
 	[Fact]
