@@ -109,13 +109,13 @@ public class AdsVideoManager : MonoBehaviour
 	/// </summary>
 	public bool ShowVideoAd(bool forced, int frameRound = -1)
 	{
-		bool isOnlineAd = false;
+		bool isOfflineAd = false;
 		
 		if (forced)
 		{
-			if (!ShowVideoAd(out isOnlineAd, frameRound))
+			if (!ShowVideoAd(out isOfflineAd, frameRound))
 			{
-				if (isOnlineAd)
+				if (isOfflineAd)
 				{
 					ShowOfflineAd();
 					AdTimerCurrentValue = Time.unscaledTime + AdTimerQuitGame;
@@ -127,9 +127,9 @@ public class AdsVideoManager : MonoBehaviour
 			return true;
 		}else if (AdTimerCurrentValue <= Time.unscaledTime)
 		{
-			if (!ShowVideoAd(out isOnlineAd, frameRound))
+			if (!ShowVideoAd(out isOfflineAd, frameRound))
 			{
-				if (isOnlineAd)
+				if (isOfflineAd)
 				{
 					ShowOfflineAd();
 					AdTimerCurrentValue = Time.unscaledTime + AdTimerQuitGame;
