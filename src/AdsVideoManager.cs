@@ -38,7 +38,7 @@ public class AdsVideoManager : MonoBehaviour
 		
 		foreach(string key in hash.Keys)
 		{
-			UnityEngine.Debug.Log(key.ToString() + hash[key].ToString());
+			UnityEngine.Debug.Log(key + hash[key].ToString());
 		}
 		
 		AdColonyCurrentParameters.AdColonyGameId = AdColonyAndroidParameters.AdColonyGameId;
