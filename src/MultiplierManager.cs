@@ -32,8 +32,7 @@ public class MultiplierManager : MonoBehaviour
 			Debug.LogError("Received out of bounds index parameter in GetMultiplierByIndex in MultiplierManager");
 		}
 		
-		Multiplier multiplier = multiplierArray[index];
-		return multiplier;
+		return multiplierArray[index];
 	}
 	
 	public int GetAmountOfMultipliers()
