@@ -14,7 +14,7 @@ public class PBGameCircleManager : GameCircleManager
 		}
 		else
 		{
-			Destroy(base.gameObject);
+			Destroy(gameObject);
 		}
 	}
 }
